@@ -1,0 +1,8 @@
+public enum GameWindow
+{
+    Shop,
+    Setting,
+    LevelSelect,
+    DailyBonus,
+    Help
+}

@@ -1,0 +1,4 @@
+/// <summary>The garage's shop window.</summary>
+public class Shop : GameWindowInterface
+{
+}
