@@ -103,6 +103,7 @@ public static class Scenes
             day.dayImage = Add<Image>("DayImage", day);
             day.image = Add<Image>("Background", day);
             day.toDay = Add<Image>("Today", day);
+            day.toDay.enabled = false;
             day.hasImage = Add<Image>("Taken", day);
             day.money = Add<Text>("Money", day);
             day.money.gameObject.AddComponent<UITween>().value = 1;

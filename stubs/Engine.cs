@@ -308,7 +308,7 @@ namespace UnityEngine
             foreach (var g in objects.ToArray()) Kill(g);
             timers.Clear(); routines.Clear(); doomed.Clear(); PlayerPrefs.values.Clear(); Resources.prefabs.Clear();
             Gizmos.lines.Clear(); Gizmos.spheres.Clear();
-            Time.timeScale = 1; Application.hasQuit = false; pendingScene = null;
+            Time.timeScale = 1; Application.hasQuit = false; Application.isPlaying = true; pendingScene = null;
         }
 
         /// <summary>Runs one frame of dt seconds, then loads a scene that was asked for.</summary>
