@@ -342,8 +342,6 @@ public class CarParkGameRule : MonoBehaviour
         UITween.SetTweenHide("Star2");
         UITween.SetTweenHide("Star3");
 
-        FreshTip();
-
         int stars = 0;
 
         float showdelay = 1;
@@ -381,6 +379,8 @@ public class CarParkGameRule : MonoBehaviour
         }
 
         Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+
+        FreshTip();
 
         uiCtrl.SetWinInfo(addStarMoney, (int)(time * Main.Sington().GetNowLevelData(level).exmoney),
             "x" + addstars + "    x" + Main.Sington().GetNowLevelData(level).money,

@@ -37,9 +37,10 @@ public abstract class GameTest
 
     protected static void Post(string notice) { NotificationCenter.DefaultCenter.PostNotification(CarParkGameRule.Instance, notice); }
 
-    /// <summary>Plays a level of City1 until its car is spawned and driven.</summary>
+    /// <summary>Plays a level of City1 until its car is spawned and driven; the menus leave time running.</summary>
     protected static CarParkGameRule Level(int level, bool freeMode = false)
     {
+        TimeManager.scale = 1;
         Main.Sington().GetUserData().nowlevel = level;
         PlayerPrefs.SetInt(ModeInfo.GetSington().IsFreeMode, freeMode ? 1 : 0);
         Load("City1");
