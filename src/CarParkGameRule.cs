@@ -287,7 +287,7 @@ public class CarParkGameRule : MonoBehaviour
 
     void ShowGoodLoseOver()
     {
-        if (nowGoods == 0)
+        if (nowGoods == 0 && !isFail)
         {
             isFail = true;
             uiCtrl.ShowInfo("All the goods lost!");
@@ -378,7 +378,10 @@ public class CarParkGameRule : MonoBehaviour
             Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = stars;
         }
 
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
+        {
+            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+        }
 
         FreshTip();
 

@@ -27,7 +27,7 @@ public class MissionArrow : MonoBehaviour {
 		if(!mission) {
 			mission = FindObjectOfType<MissionHandle>();
 		}
-		if(mission.nowTarget == null) {
+		if(mission && mission.nowTarget == null) {
 			return;
 		}
 		if(!target || !mission) {

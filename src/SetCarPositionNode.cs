@@ -19,8 +19,8 @@ public class SetCarPositionNode : MissionNode {
 	}
 
 	void SetCarPosition() {
-		// Raises this spot to vehicleMinUpOffset before it is used to place or spawn a vehicle.
-		transform.position = transform.position.SetY(vehicleMinUpOffset);
+		// Raises this spot to at least vehicleMinUpOffset before it is used to place or spawn a vehicle.
+		transform.position = transform.position.SetY(Mathf.Max(transform.position.y, vehicleMinUpOffset));
 		GameObject v_obj = null;
 		VehicleType v_vehicle = null;
 		// Without a target vehicle, the player's car is used. It is spawned only when none exists

@@ -212,6 +212,7 @@ namespace UnityEngine
     {
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
     }
 
     public static class Random

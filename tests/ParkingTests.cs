@@ -74,6 +74,12 @@ public class ParkingTests : GameTest
         Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
         Assert.Contains("LevelComplete", MasterAudio.playing);
         Assert.False(rule.freeModeUnLockTip.activeSelf);
+
+        rule = Level(1);
+        Main.Sington().GetUserData().nowlevel = 7;
+        Park(Final, rule.currentVehicleType);
+        Seconds(7);
+        Assert.Equal(1, Tween("winOverButton").value);
     }
 
     [Fact]
@@ -132,6 +138,13 @@ public class ParkingTests : GameTest
         Seconds(4);
         Assert.Equal("All the goods lost!", rule.uiCtrl.infoText.text);
         Assert.True(rule.uiCtrl.fail.activeSelf);
+
+        rule = Level(1);
+        goods = Find<GoodTriger>();
+        foreach (var box in goods.goods) goods.SendMessage("OnTriggerExit", box.GetComponent<Collider>());
+        rule.time = 0.2f;
+        Seconds(4);
+        Assert.Equal("Time Out!", rule.uiCtrl.infoText.text);
     }
 
     [Fact]
