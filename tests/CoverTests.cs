@@ -4,7 +4,7 @@ using DarkTonic.MasterAudio;
 public class CoverTests : GameTest
 {
     [Fact]
-    public void Job01_CoverOpens()
+    public void CoverOpens()
     {
         PlayerPrefs.SetInt("IsFreeMode", 1);
         Main.Sington().GetNowLevelData(1).nowStars = 2;
@@ -24,7 +24,7 @@ public class CoverTests : GameTest
     }
 
     [Fact]
-    public void Job02_SoundAndMusicAreSavedAndReadBack()
+    public void SoundAndMusicAreSavedAndReadBack()
     {
         Load("Cover");
         Find<Cover>().OnSound(false);
@@ -44,7 +44,7 @@ public class CoverTests : GameTest
     }
 
     [Fact]
-    public void Job03_SettingPanelsShowAndHide()
+    public void SettingPanelsShowAndHide()
     {
         Load("Cover");
         var cover = Find<Cover>();
@@ -71,7 +71,7 @@ public class CoverTests : GameTest
     }
 
     [Fact]
-    public void Job04_HelpOpensItsScene()
+    public void HelpOpensItsScene()
     {
         Load("Cover");
         Find<Cover>().OnHelp();
@@ -80,7 +80,7 @@ public class CoverTests : GameTest
     }
 
     [Fact]
-    public void Job05_ProModeOpensTheGarage()
+    public void ProModeOpensTheGarage()
     {
         Load("Cover");
         PlayerPrefs.SetInt("IsFreeMode", 1);
@@ -92,7 +92,7 @@ public class CoverTests : GameTest
     }
 
     [Fact]
-    public void Job06_FreeModeIsLockedUntilEnoughStars()
+    public void FreeModeIsLockedUntilEnoughStars()
     {
         Load("Cover");
         Find<Cover>().OnFreeMode();
@@ -112,7 +112,7 @@ public class CoverTests : GameTest
     }
 
     [Fact]
-    public void Job07_BuyingFreeModeNeedsAPaidPurchase()
+    public void BuyingFreeModeNeedsAPaidPurchase()
     {
         Load("Cover");
         var cover = Find<Cover>();

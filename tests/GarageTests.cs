@@ -4,7 +4,7 @@ using UnityEngine;
 public class GarageTests : GameTest
 {
     [Fact]
-    public void Job08_MenuOpensItsWindows()
+    public void MenuOpensItsWindows()
     {
         Load("Garage");
         var menu = Find<TestWindow>();
@@ -36,7 +36,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job09_LevelSelectListsTheLevelsAndStartsAnOpenOne()
+    public void LevelSelectListsTheLevelsAndStartsAnOpenOne()
     {
         Main.Sington().GetNowLevelData(1).nowStars = 2;
         Main.Sington().GetNowLevelData(2).isunlcok = true;
@@ -91,7 +91,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job10_SettingWindowOpensAndClosesThroughItsAnimation()
+    public void SettingWindowOpensAndClosesThroughItsAnimation()
     {
         Load("Garage");
         var window = (SettingWindow)Window(GameWindow.Setting);
@@ -109,7 +109,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job11_DailyBonusGivesTheDaysCoinsOnce()
+    public void DailyBonusGivesTheDaysCoinsOnce()
     {
         Load("Garage");
         var daily = (DailyBonusCtrl)Window(GameWindow.DailyBonus);
@@ -140,7 +140,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job12_ExitDialog()
+    public void ExitDialog()
     {
         Load("Garage");
         int moreGames = MoreGameButton.opened;

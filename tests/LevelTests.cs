@@ -5,7 +5,7 @@ using DarkTonic.MasterAudio;
 public class LevelTests : GameTest
 {
     [Fact]
-    public void Job13_ProLevelStartsAndTheBestTimeFollowsTheClock()
+    public void ProLevelStartsAndTheBestTimeFollowsTheClock()
     {
         var rule = Level(1);
         Assert.True(SDKManager.Instance().interstitialsShown > 0);
@@ -28,7 +28,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job14_MissionStepsSpawnTheVehiclesAndTheArrowFollowsTheTarget()
+    public void MissionStepsSpawnTheVehiclesAndTheArrowFollowsTheTarget()
     {
         var rule = Level(1);
         var car = rule.userCar.GetComponent<VehicleType>();
@@ -55,7 +55,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job16_BusStopsGiveControlBackAndCountDown()
+    public void BusStopsGiveControlBackAndCountDown()
     {
         var rule = Level(1);
         rule.missionCount = 2;
@@ -72,7 +72,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job22_NavigationOpensTheRightScene()
+    public void NavigationOpensTheRightScene()
     {
         Level(1).OnMenu();
         Seconds(0.2f);
@@ -98,7 +98,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job23_ControlMovesBetweenVehiclesAndTheCrane()
+    public void ControlMovesBetweenVehiclesAndTheCrane()
     {
         var rule = Level(1);
         var car = rule.currentVehicleType;
@@ -138,7 +138,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job24_FreeModeLevelHasNoClockAndARandomStart()
+    public void FreeModeLevelHasNoClockAndARandomStart()
     {
         var rule = Level(1, true);
         Seconds(1);
@@ -168,7 +168,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job29_CameraOverrideAndReadBack()
+    public void CameraOverrideAndReadBack()
     {
         var rule = Level(1);
         Assert.Equal(20, rule.followCamera.cameras.Single(c => c.name == "Far").distance);
@@ -181,7 +181,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job30_FreePositionsAreGatheredAndDrawnOutsidePlay()
+    public void FreePositionsAreGatheredAndDrawnOutsidePlay()
     {
         Load("City1");
         var node = new GameObject("Free3").AddComponent<FreePositionNode>();
@@ -198,7 +198,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job31_HudShowsTheSavedControlsAndDropsTheMask()
+    public void HudShowsTheSavedControlsAndDropsTheMask()
     {
         PlayerPrefs.SetInt("CtrlType", 1);
         Load("City1");

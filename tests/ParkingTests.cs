@@ -16,7 +16,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job15_ParkingFillsTheBarThenCompletesTheArea()
+    public void ParkingFillsTheBarThenCompletesTheArea()
     {
         var rule = Level(1);
         Final.ParkCompleteSendMessge = "ParkComplete";
@@ -58,7 +58,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job17_WinGivesStarsMoneyAndTheNextLevel()
+    public void WinGivesStarsMoneyAndTheNextLevel()
     {
         var rule = Win(2);
         var ui = rule.uiCtrl;
@@ -99,7 +99,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job18_TimeOutFailsTheLevel()
+    public void TimeOutFailsTheLevel()
     {
         var rule = Level(1);
         rule.time = 0.2f;
@@ -112,7 +112,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job19_CrashFailsTheLevel()
+    public void CrashFailsTheLevel()
     {
         var rule = Level(1);
         Post("OutSide");
@@ -126,7 +126,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job20_LosingAllTheGoodsFailsTheLevel()
+    public void LosingAllTheGoodsFailsTheLevel()
     {
         var rule = Level(1);
         var goods = Find<GoodTriger>();
@@ -148,7 +148,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job21_PauseStopsTheLevelWhileDriving()
+    public void PauseStopsTheLevelWhileDriving()
     {
         var rule = Level(1);
         int ads = SDKManager.Instance().interstitialsShown;
@@ -172,7 +172,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job25_RewardsAddMoneyAndTheTimeBonusAgain()
+    public void RewardsAddMoneyAndTheTimeBonusAgain()
     {
         var rule = Win(1);
         var reward = Find<RewardMoneyScript>();
@@ -196,7 +196,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job26_WatchingAnAdSkipsToTheNextLevel()
+    public void WatchingAnAdSkipsToTheNextLevel()
     {
         var button = FailWithSkip(1);
         Assert.True(button.gameObject.activeSelf);
@@ -225,7 +225,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job27_AdButtonFollowsTheAdsReadiness()
+    public void AdButtonFollowsTheAdsReadiness()
     {
         var button = FailWithSkip(1);
         Assert.True(button.availableObject.activeSelf);
@@ -241,7 +241,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job28_StorageDoorOpensForTheFirstPlayerAndClosesAfterTheLast()
+    public void StorageDoorOpensForTheFirstPlayerAndClosesAfterTheLast()
     {
         var rule = Level(1);
         var door = Find<OpenStorageDoor>();
@@ -261,7 +261,7 @@ public class ParkingTests : GameTest
     }
 
     [Fact]
-    public void Job32_TheStartPlaysLevelOneToTheWin()
+    public void TheStartPlaysLevelOneToTheWin()
     {
         var output = new System.IO.StringWriter();
         System.Console.SetOut(output);
