@@ -29,14 +29,12 @@ public class LevelSelect :GameWindowInterface
 		List<string> keyszaixianshijiefou=Main.Sington().GetKeysBySchema("LevelData");
 		foreach(var i in keyszaixianshijiefou)
 		{	
-			GDELevelDataData levelData=null;
-			Main.Sington().GetGameDate().TryGetCustom(i,out levelData);
 			levelKeys.Add(i);
 		}
 		
 		// Rounds up so a partly filled last page still counts, e.g. 23 levels at 10 per page gives
 		// 3 pages.
-		int pageCount=Mathf.CeilToInt((float)levelKeys.Count/(float)maker.GetPageCountPer());
+		int pageCount=Mathf.CeilToInt((float)levelKeys.Count/maker.GetPageCountPer());
 		pageSelect.maxPage= pageCount;
 		pageSelect.nowPage=maker.GetLevelPage(Main.Sington().GetUserData().nowlevel);
 		

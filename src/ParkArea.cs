@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// Marks a car as parked once it stays in the center trigger, touches no side trigger and is slow
@@ -100,8 +99,6 @@ public class ParkArea : MonoBehaviour
                     time = completeTime;
                     succeed = true;
                     r.velocity = Vector3.zero;
-                    Hashtable ha = new Hashtable();
-                    ha.Add("fuck", gameObject);
                     if (bar)
                     {
                         Destroy(bar.gameObject);

@@ -44,7 +44,7 @@ public class SetCarPositionNode : MissionNode {
 			// A newly spawned vehicle already stands at this spot, so it is left out of the move
 			// below.
 			if(v_obj == null) {
-				v_obj = (GameObject)Instantiate(targetVehicle.gameObject, transform.position, transform.rotation);
+				v_obj = Instantiate(targetVehicle.gameObject, transform.position, transform.rotation);
 				VehicleType  agetType = v_obj.GetComponent<VehicleType>();
 				agetType.ToggleVehicleType(false, false);
 				CargoZoneInVehicleRandom v_cargoRandom = v_obj.GetComponentInChildren<CargoZoneInVehicleRandom>();

@@ -42,7 +42,7 @@ public class TestWindow : MonoBehaviour {
 	{
 		but.SetActive(false);
 		
-		Shop win=(Shop)GameWindowInterface.OpenWindow(GameWindow.Shop,false);
+		GameWindowInterface.OpenWindow(GameWindow.Shop,false);
 	}
 	
 	bool isOpen=false;
@@ -72,7 +72,7 @@ public class TestWindow : MonoBehaviour {
 	{
 		
 
-		LevelSelect win=(LevelSelect)GameWindowInterface.OpenWindow(GameWindow.LevelSelect,false,()=>{HideLevelOBJ(true);},()=>{HideLevelOBJ(false);});
+		GameWindowInterface.OpenWindow(GameWindow.LevelSelect,false,()=>{HideLevelOBJ(true);},()=>{HideLevelOBJ(false);});
 		// Stores the garage's current car as the selected car whenever level select opens.
 		Main.Sington().GetUserData().nowcar=Garage.garage.GetNowCar().Key;
 	}
