@@ -36,7 +36,7 @@ public class FreePositionNode : MonoBehaviour {
         ConnectLine(p4, p8);
 
         // A radius-1 sphere at the front end, 1.5 units up, marks the facing direction.
-        Gizmos.DrawSphere(new Vector3(transform.position.x, transform.position.y+1.5f,transform.position.z)+ transform.forward*4,
+        Gizmos.DrawSphere(new Vector3(transform.position.x, transform.position.y+1.5f,transform.position.z)+ transform.forward*l,
             1);
     }
 

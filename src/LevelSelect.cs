@@ -26,8 +26,8 @@ public class LevelSelect :GameWindowInterface
 	{	
 		List<string> levelKeys= new List<string>();
 		
-		List<string> keyszaixianshijiefou=Main.Sington().GetKeysBySchema("LevelData");
-		foreach(var i in keyszaixianshijiefou)
+		List<string> schemaKeys=Main.Sington().GetKeysBySchema("LevelData");
+		foreach(var i in schemaKeys)
 		{	
 			levelKeys.Add(i);
 		}
@@ -38,22 +38,22 @@ public class LevelSelect :GameWindowInterface
 		pageSelect.maxPage= pageCount;
 		pageSelect.nowPage=maker.GetLevelPage(Main.Sington().GetUserData().nowlevel);
 		
-		var ss=maker.MakeList(levelKeys.Count);
-		for(int i=0;i<ss.Count;i++)
+		var icons=maker.MakeList(levelKeys.Count);
+		for(int i=0;i<icons.Count;i++)
 		{
 			GDELevelDataData levelData=null;
 			Main.Sington().GetGameDate().TryGetCustom(levelKeys[i],out levelData);
 			// Drops the first five characters of the key and parses the rest as the level number;
 			// a remainder that is not an integer throws.
-			ss[i].GetComponent<LevelIcon>().level=int.Parse(levelData.Key.Remove(0,5));
-			ss[i].GetComponent<LevelIcon>().starCount=levelData.nowStars;
+			icons[i].GetComponent<LevelIcon>().level=int.Parse(levelData.Key.Remove(0,5));
+			icons[i].GetComponent<LevelIcon>().starCount=levelData.nowStars;
 			if(levelData.isunlcok==false)
 			{
-				ss[i].GetComponent<LevelIcon>().SetLock();
+				icons[i].GetComponent<LevelIcon>().SetLock();
 			}
 			else
 			{
-				ss[i].GetComponent<LevelIcon>().SetUnLock();
+				icons[i].GetComponent<LevelIcon>().SetUnLock();
 			}
 		}
 			CreatePageHint();

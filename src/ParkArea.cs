@@ -53,10 +53,10 @@ public class ParkArea : MonoBehaviour
             #endregion
 
             Rigidbody r = center.target.GetComponentInParent<Rigidbody>();
-            Vector3 vvv = r.velocity;
+            Vector3 velocity = r.velocity;
             // Only horizontal speed counts, so vertical motion does not block parking.
-            vvv.y = 0;
-            targetSpeed = (vvv).magnitude;
+            velocity.y = 0;
+            targetSpeed = velocity.magnitude;
 
             if (Sides[0].hitCount == 0 && Sides[1].hitCount == 0 &&
                 Sides[2].hitCount == 0 && Sides[3].hitCount == 0 && center.hitCount > 0

@@ -45,8 +45,8 @@ public class SetCarPositionNode : MissionNode {
 			// below.
 			if(v_obj == null) {
 				v_obj = Instantiate(targetVehicle.gameObject, transform.position, transform.rotation);
-				VehicleType  agetType = v_obj.GetComponent<VehicleType>();
-				agetType.ToggleVehicleType(false, false);
+				VehicleType v_type = v_obj.GetComponent<VehicleType>();
+				v_type.ToggleVehicleType(false, false);
 				CargoZoneInVehicleRandom v_cargoRandom = v_obj.GetComponentInChildren<CargoZoneInVehicleRandom>();
 				if(v_cargoRandom != null) {
 					v_cargoRandom.CreateRandomCargo(ruinCarCount, cargoCount);

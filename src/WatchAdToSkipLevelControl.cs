@@ -72,14 +72,14 @@ public class WatchAdToSkipLevelControl : MonoBehaviour
 
     bool CanShowSkipButton()
     {
-        bool boo = true;
-        if (boo)
+        bool canShow = true;
+        if (canShow)
         {
             // Missing next level, or one with Time of zero or less, counts as the last level.
             if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null  || Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).Time <= 0)      //非最后关
             {
                 Debug.Log(" Last Level");
-                boo = false;
+                canShow = false;
             }
             else
             {
@@ -87,17 +87,17 @@ public class WatchAdToSkipLevelControl : MonoBehaviour
             }
         }
         // No skip is offered when the next level is already unlocked.
-        if (boo && Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok)       //下一关存在且未解锁
+        if (canShow && Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok)       //下一关存在且未解锁
         {
             Debug.Log("Next Level unlocked");
-            boo = false;
+            canShow = false;
         }
-        if (boo && !enabled)      //已经跳关
+        if (canShow && !enabled)      //已经跳关
         {
             Debug.Log("Has Skip Level");
-            boo = false;
+            canShow = false;
         }
-        Debug.Log("Can Show Skip Button : " + Main.Sington().GetUserData().nowlevel + " --> " + boo);
-        return boo;
+        Debug.Log("Can Show Skip Button : " + Main.Sington().GetUserData().nowlevel + " --> " + canShow);
+        return canShow;
     }
 }
